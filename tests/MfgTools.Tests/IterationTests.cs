@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Agilent.Dalvinor.MfgTools.MfgUtils;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace MfgTools.Tests
 {
     // A simulated instrument: the setting delegate stores the applied value and the measurement

@@ -3,6 +3,9 @@ using System.Diagnostics;
 using Agilent.Dalvinor.MfgTools.MfgUtils;
 using Xunit;
 
+// Trace.Listeners is global and every routine logs, so no tests run in parallel.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MfgTools.Tests
 {
     public class LoggingTests
