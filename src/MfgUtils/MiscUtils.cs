@@ -23,12 +23,11 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
             foreach (object varArray in vars)
             {
                 var = varArray;
-                if (var is System.ValueType == true)
+                // Every value type is routed through its invariant string and parsed back; bools,
+                // dates and enums that do not parse as numbers are skipped.
+                if (var is System.ValueType == true && Double.TryParse(Convert.ToString(var, CultureInfo.InvariantCulture), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double value))
                 {
-                    // Every value type is routed through its invariant string and parsed back, so
-                    // bools, chars and enums that do not parse as numbers throw rather than being
-                    // skipped.
-                    list.Add((Convert.ToDouble(Convert.ToString(var, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture)));
+                    list.Add(value);
                 }
             }
 
@@ -529,7 +528,7 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
         {
             string methodName = "TestUtils::pround";
             string msg;
-            int num;
+            double num;
 
             double intValue = 0;
             double output = 0;
@@ -555,9 +554,7 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
                 output = (output) + 0.5;
             }
             
-            // The (int) cast limits value * 10^-powerOfTen to the Int32 range; larger results are
-            // not meaningful.
-            num = (int)output;
+            num = Math.Truncate(output);
             // intValue is a power of ten and only becomes 0 through underflow at very large
             // powerOfTen.
             if (intValue != 0)

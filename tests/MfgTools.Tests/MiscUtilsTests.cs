@@ -159,6 +159,7 @@ namespace MfgTools.Tests
             Assert.Equal(-3, MiscUtils.pround(-2.5, 0));
             Assert.Equal(1200, MiscUtils.pround(1234, 2));
             Assert.Equal(1230, MiscUtils.applyResolution(1234.7, 10), 9);
+            Assert.Equal(2450000000, MiscUtils.applyResolution(2.45e9, 1));  // beyond the Int32 range
             Assert.Equal(10, MiscUtils.clip(12.0, 0, 10));
             Assert.Equal(0, MiscUtils.clip(-3.0, 0, 10));
             Assert.Equal(0, MiscUtils.clip(5.0, 10, 0));
@@ -190,7 +191,7 @@ namespace MfgTools.Tests
         [Fact]
         public void DataPtValueAndStringPickTheirTypes()
         {
-            object[] vars = { 1, 2.5, "Pout", 3f, null, "dBm" };
+            object[] vars = { 1, 2.5, "Pout", true, 3f, null, new DateTime(2026, 1, 1), DayOfWeek.Monday, "dBm" };
 
             Assert.Equal(new List<double> { 1, 2.5, 3 }, MiscUtils.DataPtValue(vars));
             Assert.Equal(new List<string> { "Pout", "dBm" }, MiscUtils.DataPtString(vars));
