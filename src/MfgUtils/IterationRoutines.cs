@@ -829,7 +829,7 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
             x[2] = xCur;
             measured[2] = yCur;
           }
-          if (yCur <= measured[1] || (x[1] == x[0]) || (x[1] == x[2]))
+          else if (yCur <= measured[1] || (x[1] == x[0]) || (x[1] == x[2]))
           {
             x[1] = xCur;
             measured[1] = yCur;

@@ -86,9 +86,7 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
       String errorText;
 
       errorText = "Error encountered in: " + functionName + "\n" + errorMessage;
-      // Error text is logged at Info level, not ErrorCondition, so it shows at any threshold that
-      // shows Info.
-      WriteTextBasedOnVerbosity(LogVerbosityEnum.Info, errorText);
+      WriteTextBasedOnVerbosity(LogVerbosityEnum.ErrorCondition, errorText);
     }
   }
 }

@@ -351,6 +351,10 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
             // result from the previous reference segment, so points not covered by segment j keep
             // their earlier value.
             List<double> calArray;
+            if ((inputArray != null && inputArray.Count != inputIndex_MHz.Count) || referenceArray.Count != referenceIndex_MHz.Count)
+            {
+                throw new Exception("Error trying to fill cal array from Lists of different sizes in TestUtils.FillArrayWithNewIndex");
+            }
             if(inputArray != null)
             {
                 calArray = new List<double>(inputArray.ToArray());

@@ -57,7 +57,7 @@ namespace MfgTools.Tests
 
             var info = Assert.IsType<LogInfo>(received[0]);
             Assert.Equal("Error encountered in: CalTest::run\nno response", info.Text);
-            Assert.Equal(LogVerbosityEnum.Info, info.Verbosity);
+            Assert.Equal(LogVerbosityEnum.ErrorCondition, info.Verbosity);
             Assert.Null(info.Requestor);
             Assert.True(double.IsNaN(info.ExpectedDuration_Sec));
             Assert.Equal(info.Text, received[1]);
