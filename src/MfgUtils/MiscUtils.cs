@@ -220,8 +220,8 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
                 while (1 == 1)
                 {
                     midIndex = (rightIndex + leftIndex) / 2;
-                    // On an exact match the interval is forced to [mid, mid + 1], so a match on
-                    // the last element gives an index whose + 1 is out of range.
+                    // On an exact match the interval is forced to [mid, mid + 1]; mid never reaches
+                    // the last element, which brackets onto [last - 1, last].
                     if (array[midIndex] == value)
                     {
                         leftIndex = midIndex;
@@ -291,13 +291,12 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
 
             if (interpolateResult == true)  // 'True' means use linear interpolation
             {
-                // With interpolation, an exact match on the last index point reads indexBelow + 1
-                // past the end.
+                // An exact match on the last index point brackets onto [last - 1, last].
                 matchElement = linearInterpolate(indexElement, indexArray[indexBelow], elementArray[indexBelow], indexArray[indexBelow + 1], elementArray[indexBelow + 1]);
             }
             else  // use look up table (no interpolation)
             {
-                matchElement = elementArray[indexBelow];
+                matchElement = indexArray[indexBelow + 1] == indexElement ? elementArray[indexBelow + 1] : elementArray[indexBelow];
             }
             
             return matchElement;
@@ -319,7 +318,7 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
             }
             else  // use look up table (no interpolation)
             {
-                matchElement = array[indexBelow];
+                matchElement = indexArray[indexBelow + 1] == indexElement ? array[indexBelow + 1] : array[indexBelow];
             }
             
             return matchElement;
@@ -409,8 +408,8 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
                                     {
                                         // Without interpolation, or when ref[j] lies beyond the
                                         // max write frequency, the lower neighbour's value is
-                                        // held.
-                                        calArray[i] = referenceArray[j - 1];
+                                        // held up to ref[j] itself.
+                                        calArray[i] = inputIndex_MHz[i] == referenceIndex_MHz[j] ? referenceArray[j] : referenceArray[j - 1];
                                     }
                                 }
                                 else//p(j) < f < p(j + 1), then k(j) = p(j);
@@ -428,7 +427,7 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
                                     }
                                     else
                                     {
-                                        calArray[i] = referenceArray[j - 1];
+                                        calArray[i] = inputIndex_MHz[i] == referenceIndex_MHz[j] ? referenceArray[j] : referenceArray[j - 1];
                                     }
                                 }
                                 else if (inputIndex_MHz[i] > referenceIndex_MHz[j] && inputIndex_MHz[i] <= maxWriteFrequency_MHz)

@@ -19,6 +19,8 @@ namespace MfgTools.Tests
             Assert.Equal(2, MiscUtils.getCalArrayElementUsingIndex(150, Cal, Freq, 4, true));
             Assert.Equal(7, MiscUtils.getCalArrayElementUsingIndex(300, Cal, Freq, 4, false));
             Assert.Equal(15, MiscUtils.getCalArrayElementUsingIndex(400, Cal, Freq, true));
+            Assert.Equal(15, MiscUtils.getCalArrayElementUsingIndex(400, Cal, Freq, false));
+            Assert.Equal(15, MiscUtils.getCalArrayElementUsingIndex(400, Cal, Freq, 4, false));
         }
 
         [Fact]
@@ -73,7 +75,9 @@ namespace MfgTools.Tests
             Assert.Equal(0, result[0]);
             Assert.Equal(0, result[1]);
             Assert.Equal(10, result[2]);
+            Assert.Equal(21, result[3]);  // exactly on a reference point
             Assert.Equal(21, result[4]);
+            Assert.Equal(40, result[5]);
             Assert.Equal(40, result[6]);
             Assert.Equal(0, result[8]);
         }
