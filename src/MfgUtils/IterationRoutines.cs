@@ -30,7 +30,7 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
       
       // Names with a leading underscore hold the newest trial point; the plain names hold the
       // previous accepted point.
-      int newSetDir = 0, slopeSign = 0, direct = 0, _direct = 0, _bounds = 0, t1Flag = 0, limitCount = 0, maxIterations = 35;
+      int newSetDir = 0, slopeSign = 0, direct = 0, _direct = 0, _bounds = 0, loopState = 0, limitCount = 0, maxIterations = 35;
       // 9.0E99 stands for "no bound measured yet", so any real measurement compares closer to the
       // target.
       double _set = 0, desiredMeas = 0, set = 0, nextSet = 0, delta = 0, lastDelta = 0, meas = 0, _meas = 0, upperMeas = 9.0E99, lowerMeas = 9.0E99, tolerance = 0;
@@ -101,10 +101,10 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
       else
       {
         // The outer loop repeats only when the endpoint check below widens the iteration limit and
-        // restarts (t1Flag 1); t1Flag 2 ends it.
+        // restarts (loopState 1); loopState 2 ends it.
         do
         {
-          t1Flag = 0;
+          loopState = 0;
           // if a valid (non zero) slope was passed in to minimizeOffset Iteration
           if (slope != 0)
           {
@@ -229,10 +229,10 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
                 slope = 0;
                 // Skips the measurement below and leaves the inner loop so the outer loop
                 // recomputes the first step.
-                t1Flag = 1;
+                loopState = 1;
               }
             }
-            if (t1Flag == 0)
+            if (loopState == 0)
             {
               // take next value
               _meas = iterationObj.MeasureAtSetting(_set*setting_res);
@@ -349,10 +349,10 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
 
                 if (errorFlag != 0)
                 {
-                  t1Flag = 2;
+                  loopState = 2;
                 }
 
-                if (t1Flag != 2)
+                if (loopState != 2)
                 {
                   // Exactly one setting lies inside the bracket, so try it directly.
                   if (upperBound - lowerBound == 2) // special logic for two iteration case
@@ -473,10 +473,10 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
 
                   if (errorFlag != 0)
                   {
-                    t1Flag = 2;
+                    loopState = 2;
                   }
 
-                  if (t1Flag != 2)
+                  if (loopState != 2)
                   {
                     // log iteration progress: iteration vals(meas,desired_meas,tolerance), calc vals(set,delta), bounds
                     minimizeOffsetUpdateProgress(_meas, desiredMeas, tolerance, _set * setting_res, delta * setting_res,
@@ -493,14 +493,14 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
               }
               else
               {
-                t1Flag = 2; // done - within tolerance
+                loopState = 2; // done - within tolerance
               }
               
-            } // if (t1Flag == 0)
+            } // if (loopState == 0)
         
-          } while (t1Flag == 0);
+          } while (loopState == 0);
       
-        } while (t1Flag != 2);
+        } while (loopState != 2);
       }
     
       // update progress, log/display error messages, keep or recover last best value
@@ -639,7 +639,7 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
       double bound_a = 0, bound_b = 0, bound_c = 0, dist = 0, parabStepSize = 1, tolerance = 0;
       double[] x = new double[3], measured = new double[3];
       double bound_l = 0, bound_r = 0, t = 0, xCur = 0, yCur = 0, p = 0, q = 0, r = 0, s = 0, goldenRatio = 0;
-      Boolean t2Flag;
+      Boolean goldenStep;
 
       bound_a = iterationObj.SettingLowerLimit;
       bound_b = iterationObj.SettingUpperLimit;
@@ -709,7 +709,7 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
       // check below relies on.
       while (Math.Abs(x[0] - bound_c) > 2*dist - (bound_r - bound_l)/2 && numIterations++ < maxNumEvals)
       {
-        t2Flag = false;
+        goldenStep = false;
         if (Math.Abs(t) <= dist)
         {
           LoggingUtils.WriteTextBasedOnVerbosity(LogVerbosityEnum.DebugHighVerbosity, "Proceeding with a golden iteration step.");
@@ -722,7 +722,7 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
             t = bound_r - x[0];
           }
           s = goldenRatio*t;
-          t2Flag = true;
+          goldenStep = true;
         }
         else
         {
@@ -752,10 +752,10 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
               t = bound_r - x[0];
             }
             s = goldenRatio*t;
-            t2Flag = true;
+            goldenStep = true;
           }
         }
-        if (!t2Flag)
+        if (!goldenStep)
         {
           s = p/q;
           xCur = x[0] + s;
