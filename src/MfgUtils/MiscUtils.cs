@@ -977,15 +977,15 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
             double yMax = 0;
             double xDelta;
             double yDelta;
-            double xEval;
-            double yEval;
+            double fittedValue;
+            double residual;
 
             // The sizes fix the limits: B needs degree + 1 entries, s needs 2 * degree + 1 power
             // sums, and the solver uses one column past N. All of these fit while degree is at
             // most MAX_DEGREE (100).
-            a = new double[102, 102];
-            B = new double[102];
-            s = new double[204];
+            a = new double[MAX_DEGREE + 2, MAX_DEGREE + 2];
+            B = new double[MAX_DEGREE + 2];
+            s = new double[2 * (MAX_DEGREE + 2)];
             // The output is allocated before validation, so on any failure the caller still gets
             // an all-zero array of degree + 1 entries. A negative degree throws here.
             polynomialCoefs = new double[degree + 1];
@@ -1114,10 +1114,9 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
                 LoggingUtils.WriteTextBasedOnVerbosity(LogVerbosityEnum.DebugHighVerbosity, msg);
                 for (i = 0; i < numberOfPoints; i++)
                 {
-                    // xEval holds the fitted y value and yEval the residual, despite the names.
-                    xEval = evaluatePolynomial(polynomialCoefs, xData[i], degree);
-                    yEval = yData[i] - xEval;
-                    msg = string.Format("{0,3:d}{1}{2,12:g11}{3}{4,12:g11}{5}{6,12:g11}{7}{8,12:g11}", i, "  ", xData[i], "  ", yData[i], "  ", xEval, "  ", yEval);
+                    fittedValue = evaluatePolynomial(polynomialCoefs, xData[i], degree);
+                    residual = yData[i] - fittedValue;
+                    msg = string.Format("{0,3:d}{1}{2,12:g11}{3}{4,12:g11}{5}{6,12:g11}{7}{8,12:g11}", i, "  ", xData[i], "  ", yData[i], "  ", fittedValue, "  ", residual);
                     LoggingUtils.WriteTextBasedOnVerbosity(LogVerbosityEnum.DebugHighVerbosity, msg);
                 } //End Poly Test                
                 #endregion
@@ -1153,15 +1152,15 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
             double yMax = 0;
             double xDelta;
             double yDelta;
-            double xEval;
-            double yEval;
+            double fittedValue;
+            double residual;
 
             // The sizes fix the limits: B needs degree + 1 entries, s needs 2 * degree + 1 power
             // sums, and the solver uses one column past N. All of these fit while degree is at
             // most MAX_DEGREE (100).
-            a = new double[102, 102];
-            B = new double[102];
-            s = new double[204];
+            a = new double[MAX_DEGREE + 2, MAX_DEGREE + 2];
+            B = new double[MAX_DEGREE + 2];
+            s = new double[2 * (MAX_DEGREE + 2)];
             // The output is allocated before validation, so on any failure the caller still gets
             // an all-zero array of degree + 1 entries. A negative degree throws here.
             polynomialCoefs = new double[degree + 1];
@@ -1288,10 +1287,9 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
                 LoggingUtils.WriteTextBasedOnVerbosity(LogVerbosityEnum.DebugHighVerbosity, msg);
                 for (i = 0; i < numberOfPoints; i++)
                 {
-                    // xEval holds the fitted y value and yEval the residual, despite the names.
-                    xEval = evaluatePolynomial(polynomialCoefs, xData[i], degree);
-                    yEval = yData[i] - xEval;
-                    msg = string.Format("{0,3:d}{1}{2,12:g11}{3}{4,12:g11}{5}{6,12:g11}{7}{8,12:g11}", i, "  ", xData[i], "  ", yData[i], "  ", xEval, "  ", yEval);
+                    fittedValue = evaluatePolynomial(polynomialCoefs, xData[i], degree);
+                    residual = yData[i] - fittedValue;
+                    msg = string.Format("{0,3:d}{1}{2,12:g11}{3}{4,12:g11}{5}{6,12:g11}{7}{8,12:g11}", i, "  ", xData[i], "  ", yData[i], "  ", fittedValue, "  ", residual);
                     LoggingUtils.WriteTextBasedOnVerbosity(LogVerbosityEnum.DebugHighVerbosity, msg);
                 } //End Poly Test                
                 #endregion
