@@ -17,12 +17,10 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
         public static List<double> DataPtValue(object[] vars)
         {
             List<double> list = new List<double>();
-            object var;
 
 
-            foreach (object varArray in vars)
+            foreach (object var in vars)
             {
-                var = varArray;
                 // Every value type is routed through its invariant string and parsed back; bools,
                 // dates and enums that do not parse as numbers are skipped.
                 if (var is System.ValueType == true && Double.TryParse(Convert.ToString(var, CultureInfo.InvariantCulture), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double value))
@@ -130,11 +128,9 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
         public static List<string> DataPtString(object[] vars)
         {
             List<string> list = new List<string>();
-            object var;
 
-            foreach (object varArray in vars)
+            foreach (object var in vars)
             {
-                var = varArray;
                 // Null entries fail the type test and are skipped.
                 if (var is string == true)
                 {
@@ -531,21 +527,21 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
         {
             string methodName = "TestUtils::pround";
             string msg;
-            double num;
+            double truncated;
 
-            double intValue = 0;
+            double scale = 0;
             double output = 0;
-            // intValue is 10^-powerOfTen in both branches. For example, powerOfTen = -2 gives 100,
+            // scale is 10^-powerOfTen in both branches. For example, powerOfTen = -2 gives 100,
             // so 1.235 * 100 + 0.5 truncates to 124 and yields 1.24.
             if (powerOfTen < 0)
             {
-                intValue = Math.Pow(10, Math.Abs((double)powerOfTen));
+                scale = Math.Pow(10, Math.Abs((double)powerOfTen));
             }
             else
             {
-                intValue = Math.Pow(10, -1.0 * powerOfTen);
+                scale = Math.Pow(10, -1.0 * powerOfTen);
             }
-            output = value * intValue;
+            output = value * scale;
             // Adding ±0.5 and then truncating toward zero rounds halves away from zero,
             // symmetrically for negative values.
             if (value < 0)
@@ -557,18 +553,18 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
                 output = (output) + 0.5;
             }
             
-            num = Math.Truncate(output);
-            // intValue is a power of ten and only becomes 0 through underflow at very large
+            truncated = Math.Truncate(output);
+            // scale is a power of ten and only becomes 0 through underflow at very large
             // powerOfTen.
-            if (intValue != 0)
+            if (scale != 0)
             {
-                output = num / (intValue);
+                output = truncated / (scale);
             }
             else
             {
                 msg = "Divide by zero.  No solution possible: dividing by 1e-99 instead of 0.";
                 LoggingUtils.logErrorMessage(methodName, msg);
-                output = num / 1e-99;
+                output = truncated / 1e-99;
             }
 
             return output;
@@ -1446,8 +1442,7 @@ namespace Agilent.Dalvinor.MfgTools.MfgUtils
             // Only the first numberOfFreqArrayElements entries are scaled by 1000, in place.
             for (i = 0; i < numberOfFreqArrayElements; i++)
             {
-                double tempVal = freqArray[i] * 1000; // multiply by 1000
-                freqArray[i] = tempVal;
+                freqArray[i] = freqArray[i] * 1000; // multiply by 1000
             }
         }
 
